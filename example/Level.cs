@@ -1,4 +1,7 @@
 using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Utility;
+using UnityStandardAssets.Vehicles.Aeroplane;
 
 // The level's scene as the engine would load it: its objects, wired as in the inspector. The scene
 // wakes (Awake, OnEnable) once all of it is wired; Start comes with the first frame.
@@ -9,8 +12,11 @@ public class Level
     public readonly Collider planeCollider;
     public readonly GameObject rings;
     public readonly GameObject[] ring = new GameObject[3];
-    public readonly GameObject checkpoint;
+    public readonly GameObject checkpoint, boundary, engineZone, ejectZone;
     public readonly SoundManager soundManager;
+    public readonly EmergencySystem emergency;
+    public readonly UIManager ui;
+    public readonly ControlsManager controls;
 
     public Level()
     {
@@ -19,23 +25,81 @@ public class Level
         plane.tag = "Player";
         planeCollider = plane.AddComponent<BoxCollider>();
         plane.transform.position = new Vector3(0, 500, 0);
+        plane.AddComponent<Rigidbody>().useGravity = false; // the plane's lift holds it up
+        plane.AddComponent<AeroplaneController>();
+        plane.AddComponent<PlaneDamage>();
+        plane.AddComponent<LandingCheck>().landingGear = Make("Landing gear", plane, false);
+        var autopilot = plane.AddComponent<AutoMoveAndRotate>();
+        autopilot.rotateDegreesPerSecond.value = new Vector3(0, 5, 0);
+        autopilot.enabled = false;
+
+        emergency = plane.AddComponent<EmergencySystem>();
+        var capsule = emergency.emergencySystemCapsule = Make("Capsule", plane);
+        emergency.parachute1 = Make("Parachute 1", capsule, false);
+        emergency.parachute2 = Make("Parachute 2", capsule, false);
+        emergency.parachute1JetBoost = Make("Jet boost 1", capsule, false);
+        emergency.parachute2JetBoost = Make("Jet boost 2", capsule, false);
+        emergency.backParachute = Make("Back parachute", capsule, false);
+        emergency.emergencySystemBlast = Make("Blast", plane, false);
+        emergency.emergencySystemBackPart = Make("Back part", plane);
+        for (int i = 1; i <= 4; i++) Make("Back part " + i, emergency.emergencySystemBackPart);
+        var cockpit = emergency.Cockpit = Make("Cockpit", plane);
+        emergency.cockpitSeat = Make("Seat", cockpit, false);
+        emergency.cockpitSeat.AddComponent<MeshRenderer>();
+        emergency.cockpitParachute = Make("Pilot parachute", cockpit, false);
+        emergency.cockPitParticles = Make("Particles", cockpit, false);
+        emergency.mainCamera = Make("Main camera", root);
+        emergency.mainCamera.AddComponent<Camera>();
+        emergency.emergencySystemFollowCamera = CameraOff("Follow camera");
+        emergency.emergencySystemCloseCamera = CameraOff("Close camera");
+        emergency.emergencySystemCockpitCamera = CameraOff("Cockpit camera");
+
+        var hud = Make("HUD", root);
+        ui = emergency.uImanager = hud.AddComponent<UIManager>();
+        ui.radar = Make("Radar", hud);
+        ui.altitude = Make("Altitude", hud);
+        ui.distance = Make("Distance", hud);
+        ui.outOfRouteText = Make("Out-of-route text", hud, false);
+        ui.ejectCockpitButton = Make("Eject-cockpit button", hud, false);
+        ui.ejectPassengerButton = Make("Eject-passenger button", hud, false);
+        emergency.alarmImage = Make("Alarm image", hud);
+        emergency.alarmImage.AddComponent<Image>();
 
         var sounds = Make("SoundManager", root);
         soundManager = sounds.AddComponent<SoundManager>();
         soundManager.ringSound = Sound(sounds, "ring", 1);
         soundManager.buttonSound = Sound(sounds, "button", 0.2f);
 
+        controls = emergency.controlsManager = Make("ControlsManager", root).AddComponent<ControlsManager>();
+        controls.controls = Make("Controls", hud);
+        controls.joyStick = Make("Joystick", controls.controls);
+        controls.tilt = Make("Tilt", controls.controls, false);
+        controls.brakeButton = Make("Brake button", hud, false);
+        controls.landingGearButton = Make("Landing-gear button", hud, false);
+        controls.soundManager = soundManager;
+
         rings = Make("Rings", root);
-        checkpoint = Make("Checkpoint", root, false);
-        checkpoint.AddComponent<BoxCollider>();
+        checkpoint = Zone("Checkpoint", false);
+        checkpoint.AddComponent<CheckPointTrigger>();
         for (int i = ring.Length - 1; i >= 0; i--)
         {
-            ring[i] = Make("Ring " + (i + 1), rings, i == 0);
-            ring[i].transform.position = new Vector3(0, 500, 100 * (i + 1));
-            ring[i].AddComponent<BoxCollider>();
+            ring[i] = Zone("Ring " + (i + 1), i == 0, rings);
             var target = ring[i].AddComponent<ActiveNextTargetRing>();
             target.soundManager = soundManager;
             target.nextTargetRing = i + 1 < ring.Length ? ring[i + 1] : checkpoint;
+        }
+        boundary = Zone("Boundary");
+        boundary.AddComponent<CheckRangeLimit>().uIManager = ui;
+        engineZone = Zone("Engine-failure zone");
+        ejectZone = Zone("Eject zone");
+        ejectZone.tag = "Eject";
+        foreach (var zone in new[] { engineZone, ejectZone })
+        {
+            var failure = zone.AddComponent<FailPlaneEngine>();
+            failure.rings = rings;
+            failure.boundry = boundary;
+            failure.uIManager = ui;
+            failure.plane = plane;
         }
         root.SetActive(true);
     }
@@ -44,8 +108,23 @@ public class Level
     {
         var gameObject = new GameObject(name);
         gameObject.transform.parent = parent.transform;
+        gameObject.transform.localPosition = Vector3.zero;
         gameObject.SetActive(active);
         return gameObject;
+    }
+
+    GameObject Zone(string name, bool active = true, GameObject parent = null)
+    {
+        var zone = Make(name, parent ?? root, active);
+        zone.AddComponent<BoxCollider>();
+        return zone;
+    }
+
+    Camera CameraOff(string name)
+    {
+        var camera = Make(name, root).AddComponent<Camera>();
+        camera.enabled = false;
+        return camera;
     }
 
     public static AudioSource Sound(GameObject gameObject, string clip, float length)
