@@ -17,6 +17,12 @@ public class Level
     public readonly EmergencySystem emergency;
     public readonly UIManager ui;
     public readonly ControlsManager controls;
+    public readonly AnimateCamera cameraSwitch;
+    public readonly Fading fade;
+    public readonly InvectorJoystick touchStick;
+    public readonly JoyStick stick;
+    public readonly PlayRandomThunderSound thunder;
+    public readonly RotatePlaneRandomly tilt;
 
     public Level()
     {
@@ -101,6 +107,42 @@ public class Level
             failure.uIManager = ui;
             failure.plane = plane;
         }
+
+        emergency.alarmImage.AddComponent<AnimateAlarm>();
+        cameraSwitch = Make("Camera switch", root).AddComponent<AnimateCamera>();
+        cameraSwitch.camer1 = Make("Camera 1", root);
+        cameraSwitch.camer2 = Make("Camera 2", root, false);
+        cameraSwitch.imageAnim = Make("Camera fade image", hud).AddComponent<Animator>();
+        var screenFade = Make("Screen fade", hud);
+        screenFade.AddComponent<Image>();
+        fade = screenFade.AddComponent<Fading>();
+        fade.imageAnim = screenFade.AddComponent<Animator>();
+
+        controls.joyStick.transform.position = new Vector3(100, 100, 0);
+        touchStick = controls.joyStick.AddComponent<InvectorJoystick>();
+        touchStick.horizontalAxisName = "H1";
+        touchStick.verticalAxisName = "V1";
+        // The 3D stick sits 10 units before its own camera, away from the level's triggers.
+        var stickCamera = Make("Stick camera", root);
+        stickCamera.transform.position = new Vector3(1000, 0, 0);
+        stickCamera.AddComponent<Camera>();
+        var knob = Make("3D stick", controls.controls);
+        knob.transform.position = new Vector3(1000, 0, 10);
+        knob.AddComponent<BoxCollider>();
+        stick = knob.AddComponent<JoyStick>();
+        stick.cameraObject = stickCamera;
+
+        var storm = Make("Thunder", root);
+        storm.AddComponent<AudioSource>();
+        thunder = storm.AddComponent<PlayRandomThunderSound>();
+        thunder.thunderClip = new[] { new AudioClip { name = "thunder 1", length = 2 },
+            new AudioClip { name = "thunder 2", length = 3 }, new AudioClip { name = "thunder 3", length = 4 } };
+        thunder.light = Make("Lightning", root).AddComponent<Light>();
+        thunder.light.intensity = 0;
+
+        var model = Make("Plane model", plane);
+        tilt = model.AddComponent<RotatePlaneRandomly>();
+        tilt.fire = new[] { Make("Fire 0", model, false), Make("Fire 1", model, false), Make("Fire 2", model, false) };
         root.SetActive(true);
     }
 

@@ -3,6 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Utility;
 
 public static class Program
@@ -12,12 +16,134 @@ public static class Program
 
     public static void Main()
     {
+        PlayMenu();
         PlayLevel();
+        PlayEffects();
     }
+
+    static void PlayMenu()
+    {
+        Console.WriteLine("== The menu (scene 0)");
+        var menu = new Menu();
+        EngineHost.Frame();
+        var spin = menu.plane.GetComponent<AutoMoveAndRotate>().rotateDegreesPerSecond;
+        menu.plane.GetComponent<Rotate>().OnDrag(new PointerEventData());
+        Say($"plane dragged: spin {spin.value.z:F1} degrees a second about z");
+        for (int i = 0; i < 3; i++)
+        {
+            EngineHost.Run(1);
+            Say($"spin {spin.value.z:F1}, plane turned to {menu.plane.transform.localEulerAngles.z:F0} degrees");
+        }
+        menu.panel.GetComponent<DisableThisObject>().Off();
+        Say($"panel closed: panel shows {menu.panel.activeSelf}, click plays {menu.click.isPlaying}");
+        menu.videos.ShowVideo();
+        Say($"video watched: CompletedLevels {PlayerPrefs.GetInt("CompletedLevels")}, scene asked for: {SceneManager.requestedScene}");
+        menu.videos.ShowVideo();
+        Say($"shown again with no new fetch: CompletedLevels {PlayerPrefs.GetInt("CompletedLevels")}");
+    }
+
+    static Level Fresh()
+    {
+        EngineHost.Reset();
+        var level = new Level();
+        EngineHost.Frame();
+        return level;
+    }
+
+    static void PlayEffects()
+    {
+        Console.WriteLine("== The level's effects and input");
+        var level = Fresh();
+        var alarm = level.emergency.alarmImage;
+        for (int i = 0; i < 3; i++)
+        {
+            EngineHost.Run(0.8f);
+            Say($"alarm alpha {alarm.GetComponent<Image>().color.a}");
+        }
+        alarm.GetComponent<AnimateAlarm>().StopAlarmAnimation();
+        EngineHost.Run(1.6f);
+        Say($"alarm stopped: shows {alarm.activeSelf}, alpha {alarm.GetComponent<Image>().color.a}");
+
+        level = Fresh();
+        var cameras = level.cameraSwitch;
+        Func<string> switchState = () => $"camera 1 {cameras.camer1.activeSelf}, camera 2 {cameras.camer2.activeSelf}, "
+            + $"fadeIn {cameras.imageAnim.GetBool("fadeIn")}, fadeOut {cameras.imageAnim.GetBool("fadeOut")}";
+        Say("camera switch: " + switchState());
+        foreach (var wait in new[] { 10, 1, 0.02f, 8.98f, 1 })
+        {
+            EngineHost.Run(wait);
+            Say("camera switch: " + switchState());
+        }
+
+        level = Fresh();
+        var fade = level.fade;
+        Func<string> fadeState = () => $"screen fade shows {fade.gameObject.activeSelf}, "
+            + $"fadeIn {fade.imageAnim.GetBool("fadeIn")}, fadeOut {fade.imageAnim.GetBool("fadeOut")}";
+        Say(fadeState());
+        EngineHost.Run(0.28f);
+        Say(fadeState());
+        EngineHost.Frame();
+        Say(fadeState());
+        fade.gameObject.SetActive(true);
+        Say("shown again: " + fadeState());
+
+        level = Fresh();
+        var touchStick = level.touchStick;
+        Func<string> axes = () => $"knob {touchStick.transform.position}, H1 {CrossPlatformInputManager.GetAxis("H1"):F2}, V1 {CrossPlatformInputManager.GetAxis("V1"):F2}";
+        foreach (var (x, y) in new[] { (150, 130), (400, 100), (100, 0) })
+        {
+            touchStick.OnDrag(new PointerEventData { position = new Vector2(x, y) });
+            Say($"touch stick dragged to ({x}, {y}): {axes()}");
+        }
+        touchStick.OnPointerUp(new PointerEventData());
+        Say("touch stick released: " + axes());
+        EngineHost.Run(20);
+        Say($"damaged plane: fire {string.Join(", ", level.tilt.fire.Select(f => f.activeSelf))}, tilt z {level.tilt.transform.localRotation.z:F3}");
+        touchStick.OnDrag(new PointerEventData { position = new Vector2(150, 100) });
+        EngineHost.Run(20);
+        Say($"damaged plane with the stick held: tilt z {level.tilt.transform.localRotation.z:F3}");
+        touchStick.OnPointerUp(new PointerEventData());
+        touchStick.forceInputPositive = true;
+        touchStick.OnPointerUp(new PointerEventData());
+        Say("force input positive, released: " + axes());
+
+        level = Fresh();
+        var stick = level.stick;
+        Func<string> knob = () => $"knob {stick.transform.position}, GetPosition {stick.GetPosition()}";
+        Input.mouseHeld = true;
+        foreach (var (x, y) in new[] { (0, 0), (2, 1), (6, 0) })
+        {
+            Input.mousePosition = new Vector3(x, y, 0);
+            EngineHost.Frame();
+            Say($"desktop mouse held at ({x}, {y}): {knob()}");
+        }
+        Input.mouseHeld = false;
+        EngineHost.Frame();
+        Say("mouse released: " + knob());
+        Application.platform = RuntimePlatform.Android;
+        foreach (var (finger, x, y, phase) in new[] { (0, 5, 5, TouchPhase.Began), (0, 2, 0, TouchPhase.Moved),
+            (1, 0, 0, TouchPhase.Began), (1, 2, 2, TouchPhase.Moved), (0, -2, 0, TouchPhase.Moved), (1, 2, 2, TouchPhase.Ended) })
+        {
+            Input.touches = new[] { new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase } };
+            EngineHost.Frame();
+            Say($"phone, finger {finger} {phase} at ({x}, {y}): {knob()}");
+        }
+
+        level = Fresh();
+        var source = level.thunder.GetComponent<AudioSource>();
+        for (int i = 0; i < 8; i++)
+        {
+            Say($"thunder plays {source.playing.name}, light intensity {level.thunder.light.intensity:F2}");
+            EngineHost.Run(1);
+        }
+    }
+
+    static void Say(string text) => Console.WriteLine($"{Time.time,6:F2} s  {text}");
 
     static void PlayLevel()
     {
-        Console.WriteLine("== The level");
+        Console.WriteLine("== The level (scene 1)");
+        EngineHost.Reset();
         var level = new Level();
         var e = level.emergency;
         var controls = level.controls;
@@ -103,13 +229,22 @@ public static class Program
         Report("3 s later");
 
         level.Exit(level.ejectZone);
-        Report("leaves the eject zone");
+        Report("leaves the eject zone (the untagged plane sets off no trigger)");
         plane.transform.position = new Vector3(0, 90, 800);
         EngineHost.Frame();
         Report("plane under altitude 100");
         RunUntil(() => !e.parachute1.activeSelf);
         Report("the capsule lands");
         Console.WriteLine($"level failed: {ObjectivesManager.levelFailed}, objectives: {ObjectivesManager.objectiveCounter}");
+
+        Console.WriteLine("== Another flight: through the eject zone without ejecting");
+        level = Fresh();
+        level.Enter(level.ejectZone);
+        level.Exit(level.ejectZone);
+        Say($"left the eject zone: eject buttons show {level.ui.ejectPassengerButton.activeSelf}, level failed {ObjectivesManager.levelFailed}");
+        level.plane.transform.position = new Vector3(0, 90, 0);
+        EngineHost.Frame();
+        Say($"plane under altitude 100: level failed {ObjectivesManager.levelFailed}");
     }
 
     static object Leaves(GameObject part) =>

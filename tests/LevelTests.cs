@@ -132,6 +132,11 @@ public class LevelTests : SceneTest
         EngineHost.Frame();
         Assert.Equal(1, ObjectivesManager.objectiveCounter);
         Assert.False(emergency.parachute1.activeSelf || emergency.parachute2.activeSelf);
+
+        emergency.LevelFailedCheck(); // the pilot is still aboard
+        level.plane.transform.position = new Vector3(0, 50, 0);
+        EngineHost.Frame();
+        Assert.True(ObjectivesManager.levelFailed);
     }
 
     [Fact]
@@ -165,7 +170,7 @@ public class LevelTests : SceneTest
         Assert.False(emergency.cockpitSeat.GetComponent<MeshRenderer>().enabled);
         Assert.Equal(0.1f, cockpit.GetComponent<Rigidbody>().drag);
 
-        level.Exit(level.ejectZone);
+        emergency.LevelFailedCheck(); // what leaving the eject zone starts
         level.plane.transform.position = new Vector3(0, 50, 0);
         EngineHost.Run(1);
         Assert.False(ObjectivesManager.levelFailed);

@@ -12,5 +12,6 @@ public abstract class SceneTest
         EngineHost.Reset();
         ObjectivesManager.objectiveCounter = 0;
         ObjectivesManager.levelFailed = false;
+        GameConstants.rotationSide = 2;
     }
 }
