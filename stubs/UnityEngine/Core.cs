@@ -238,7 +238,7 @@ namespace UnityEngine
     // Not part of the engine's API: the host's side of the stand-in, for the example and the tests.
     public static class EngineHost
     {
-        public const float FrameSeconds = 0.02f;
+        internal const float FrameSeconds = 0.02f;
         internal const double Epsilon = 1e-4;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
