@@ -143,8 +143,7 @@ public static class Program
     static void PlayLevel()
     {
         Console.WriteLine("== The level (scene 1)");
-        EngineHost.Reset();
-        var level = new Level();
+        var level = Fresh();
         var e = level.emergency;
         var controls = level.controls;
         var plane = level.plane;
@@ -176,7 +175,6 @@ public static class Program
         Watch("seat collider", () => e.cockpitSeat.GetComponent<BoxCollider>() != null);
         Watch("seat mesh", () => e.cockpitSeat.GetComponent<MeshRenderer>().enabled);
 
-        EngineHost.Frame();
         Report("scene loaded");
         foreach (var ring in level.ring)
         {

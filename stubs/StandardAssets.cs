@@ -11,7 +11,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
         public class VirtualAxis
         {
-            public readonly string name;
+            internal readonly string name;
             internal float value;
             public VirtualAxis(string name) { this.name = name; }
             public void Update(float value) => this.value = value;
