@@ -110,19 +110,17 @@ public static class Program
         level = Fresh();
         var stick = level.stick;
         Func<string> knob = () => $"knob {stick.transform.position}, GetPosition {stick.GetPosition()}";
-        Input.mouseHeld = true;
-        foreach (var (x, y) in new[] { (0, 0), (2, 1), (6, 0) })
+        foreach (var (x, y, held) in new[] { (5, 5, true), (6, 0, true), (6, 0, false), (0, 0, true), (2, 1, true), (6, 0, true), (6, 0, false) })
         {
             Input.mousePosition = new Vector3(x, y, 0);
+            Input.mouseHeld = held;
             EngineHost.Frame();
-            Say($"desktop mouse held at ({x}, {y}): {knob()}");
+            Say($"desktop mouse {(held ? "held" : "released")} at ({x}, {y}): {knob()}");
         }
-        Input.mouseHeld = false;
-        EngineHost.Frame();
-        Say("mouse released: " + knob());
         Application.platform = RuntimePlatform.Android;
         foreach (var (finger, x, y, phase) in new[] { (0, 5, 5, TouchPhase.Began), (0, 2, 0, TouchPhase.Moved),
-            (1, 0, 0, TouchPhase.Began), (1, 2, 2, TouchPhase.Moved), (0, -2, 0, TouchPhase.Moved), (1, 2, 2, TouchPhase.Ended) })
+            (1, 0, 0, TouchPhase.Began), (1, 2, 2, TouchPhase.Moved), (0, -2, 0, TouchPhase.Moved), (1, 2, 2, TouchPhase.Canceled), (1, 3, 3, TouchPhase.Moved),
+            (1, 0, 0, TouchPhase.Began), (1, 2, 2, TouchPhase.Moved), (1, 2, 2, TouchPhase.Ended) })
         {
             Input.touches = new[] { new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase } };
             EngineHost.Frame();

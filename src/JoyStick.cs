@@ -54,7 +54,7 @@ public class JoyStick : MonoBehaviour {
 							OnMouseDragEvent(Input.GetTouch(i).position);
 						}
 					}
-					if(Input.GetTouch(i).phase == TouchPhase.Ended)
+					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
 					{
 						if(Input.GetTouch(i).fingerId == fingerId)
 						{
@@ -69,16 +69,19 @@ public class JoyStick : MonoBehaviour {
 				ray = _camera.ScreenPointToRay(Input.mousePosition);
 				if (Input.GetMouseButtonDown(0)) 
 				{
+					// As with a touch, only a press on this collider takes the knob, as finger 0.
+					fingerId = Physics.Raycast(ray, out hit) && hit.collider.transform == transform ? 0 : -1;
 					OnMouseDownEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 				}
 				
-				if (Input.GetMouseButton(0)) 
+				if (Input.GetMouseButton(0) && fingerId == 0) 
 				{
 					OnMouseDragEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 				}
 				if (Input.GetMouseButtonUp(0)) 
 				{
 					OnMouseUpEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+					fingerId = -1;
 				}
 			}
 		}

@@ -97,14 +97,21 @@ public class EffectsTests : SceneTest
     public void StickOnTheDesktopFollowsTheMouseWithinItsRadius()
     {
         var stick = level.stick;
-        Input.mouseHeld = true;
-        EngineHost.Frame();
-        Input.mousePosition = new Vector3(6, 0, 0);
-        EngineHost.Frame();
+        void Mouse(float x, bool held)
+        {
+            Input.mousePosition = new Vector3(x, 0, 0);
+            Input.mouseHeld = held;
+            EngineHost.Frame();
+        }
+        Mouse(5, true);
+        Mouse(6, true);
+        Assert.Equal(1000, stick.transform.position.x, 3);
+        Mouse(6, false);
+        Mouse(0, true);
+        Mouse(6, true);
         Assert.Equal(1003, stick.transform.position.x, 3);
         Assert.Equal(1, stick.GetPosition().x, 3);
-        Input.mouseHeld = false;
-        EngineHost.Frame();
+        Mouse(6, false);
         Assert.Equal(1000, stick.transform.position.x, 3);
     }
 
@@ -127,6 +134,10 @@ public class EffectsTests : SceneTest
         Touch(1, 2, TouchPhase.Moved);
         Assert.Equal(1002, stick.transform.position.x, 3);
         stick.enabled = false;
+        Assert.Equal(1000, stick.transform.position.x, 3);
+        stick.enabled = true;
+        Touch(1, 2, TouchPhase.Canceled);
+        Touch(1, 3, TouchPhase.Moved);
         Assert.Equal(1000, stick.transform.position.x, 3);
     }
 
@@ -155,8 +166,11 @@ public class EffectsTests : SceneTest
         float Tilt() => side == 0 ? level.tilt.transform.localRotation.x : side == 1 ? level.tilt.transform.localRotation.z : -level.tilt.transform.localRotation.z;
         EngineHost.Run(20);
         Assert.True(level.tilt.fire[side].activeSelf);
-        Assert.Equal(0.35f, Tilt(), 2);
+        float settled = Tilt();
+        Assert.Equal(0.35f, settled, 2);
         level.touchStick.OnDrag(At(150, 100));
+        EngineHost.Frame();
+        Assert.True(Tilt() < settled - 0.001f);
         EngineHost.Run(20);
         Assert.Equal(0.1f, Tilt(), 2);
     }
