@@ -94,7 +94,7 @@ public class EffectsTests : SceneTest
     }
 
     [Fact]
-    public void StickOnTheDesktopFollowsTheMouseWithinItsRadius()
+    public void StickOnTheDesktopFollowsOnlyAPressOnTheKnob_WithinItsRadius()
     {
         var stick = level.stick;
         void Mouse(float x, bool held)
