@@ -118,7 +118,7 @@ public class InvectorJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         }
 
         // Keeps the knob inside a circle of MovementRange around its rest position.
-        transform.position = Vector3.ClampMagnitude(new Vector3(newPos.x, newPos.y, newPos.z), MovementRange) + m_StartPos;
+        transform.position = Vector3.ClampMagnitude(newPos, MovementRange) + m_StartPos;
         UpdateVirtualAxes(transform.position);
     }
 

@@ -91,7 +91,7 @@ public class JoyStick : MonoBehaviour {
     {
 		// Offset from rest divided by radius, so its length stays within 0..1; knob at (1.5,0,0)
 		// from rest with radius 3 gives (0.5,0,0).
-		return (transform.position - oldPosition) / (radius * 1f);
+		return (transform.position - oldPosition) / radius;
     }
 
     void OnMouseDownEvent(Vector2 touch) {
@@ -111,10 +111,10 @@ public class JoyStick : MonoBehaviour {
 		plane.Raycast(ray, out dist);
 		Vector3 v3Pos = ray.GetPoint(dist);
 		Vector3 v3NewPos = v3Pos + v3Offset;
-		Vector3 alpha = v3NewPos - oldPosition;
+		Vector3 offsetFromRest = v3NewPos - oldPosition;
 		// Clamping around the rest position keeps the knob within radius; radius 3 and a drag to
 		// (6,0,0) put it at (3,0,0).
-		transform.position = oldPosition + Vector3.ClampMagnitude(alpha, radius);
+		transform.position = oldPosition + Vector3.ClampMagnitude(offsetFromRest, radius);
     }
 
     void OnMouseUpEvent(Vector2 touch) {

@@ -21,13 +21,13 @@ public class PlayRandomThunderSound : MonoBehaviour {
 		if(GetComponent<AudioSource>().isPlaying && light != null)
 		{
 			if(reached == false)
-				light.GetComponent<Light>().intensity = Mathf.Lerp(light.GetComponent<Light>().intensity, 2.6f, Time.deltaTime );
+				light.intensity = Mathf.Lerp(light.intensity, 2.6f, Time.deltaTime );
 			else
-				light.GetComponent<Light>().intensity = Mathf.Lerp(light.GetComponent<Light>().intensity, 0f, Time.deltaTime );
+				light.intensity = Mathf.Lerp(light.intensity, 0f, Time.deltaTime );
 			// Lerp never reaches its targets, so flipping at 2.5 and 0.2 keeps the light pulsing.
-			if(light.GetComponent<Light>().intensity < 0.2f)
+			if(light.intensity < 0.2f)
 				reached = false;
-			else if(light.GetComponent<Light>().intensity > 2.5)
+			else if(light.intensity > 2.5)
 				reached = true;
 			
 		}
