@@ -38,18 +38,18 @@ public class RotatePlaneRandomly : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Rotate (x, y, z, w);
+		Rotate ();
 	}
 
-	void Rotate(float x, float y, float z, float w){
+	void Rotate(){
 		// While H1 or V1 input is held, the tilt target drops from 0.35 to 0.1.
 		if (CrossPlatformInputManager.GetAxis ("H1") != 0 || CrossPlatformInputManager.GetAxis ("V1") != 0) {
 			SetAngle (lerpCounter1);
-			rotTarget = new Quaternion (this.x, this.y, this.z, this.w);
+			rotTarget = new Quaternion (x, y, z, w);
 			transform.localRotation = Quaternion.Lerp (transform.localRotation, rotTarget, lerpCounter * Time.deltaTime);
 		} else {
 			SetAngle (lerpCounter);
-			rotTarget = new Quaternion (this.x, this.y, this.z, this.w);
+			rotTarget = new Quaternion (x, y, z, w);
 			transform.localRotation = Quaternion.Lerp (transform.localRotation, rotTarget, lerpCounter * Time.deltaTime);
 		}
 	}
