@@ -229,7 +229,7 @@ namespace UnityEngine
 
         internal static void Advance()
         {
-            double step = EngineHost.FrameSeconds * (double)timeScale;
+            double step = EngineHost.FrameSeconds * timeScale;
             deltaTime = (float)step;
             clock += step;
         }
